@@ -34,4 +34,12 @@ public static class Game
     public static string Run(params string[] commands) => commands.Select(Program.Run).ToArray().Last();
 
     public static GameObject Find(string name) => Object.FindObjectsOfType<Transform>().First(t => t.gameObject.name == name).gameObject;
+
+    public static GameObject Put(float x, float z)
+    {
+        GameObject ball = Find("Ball");
+        ball.transform.position = new Vector3(x, 0.5f, z);
+        ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        return ball;
+    }
 }
