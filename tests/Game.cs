@@ -42,4 +42,6 @@ public static class Game
         ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
         return ball;
     }
+
+    public static Sound Sound(string name) => AudioManager.instance.sounds.First(s => s.name == name);
 }

@@ -251,6 +251,9 @@ public class Buttons : MonoBehaviour {
 
     public static void LoadPlayer () {
         PlayerData data = SaveSystem.LoadData();
+        if (data == null) {
+            return;
+        }
         LevelNavigator.levelReached = data.levelReached;
         SFXScale = data.SFXScale;
         MusicScale = data.MusicScale;
