@@ -156,20 +156,20 @@ public static class Scenes
         gate.targetPosition = new Vector3(6f, 3.5f, 6f);
         gate.targetTime = 1f;
 
-        MovingObject orbiter = Box("Orbiter", "Untagged", -6f, 0.5f, 16f, 1f, 1f, 1f).AddComponent<MovingObject>();
+        MovingObject orbiter = Box("Orbiter", "Untagged", -7f, 0.5f, 15.5f, 1f, 1f, 1f).AddComponent<MovingObject>();
         orbiter.rotating = true;
-        orbiter.rotatePoint = new Vector3(-6f, 0.5f, 14f);
+        orbiter.rotatePoint = new Vector3(-7f, 0.5f, 14f);
         orbiter.rotateSpeed = 45f;
         orbiter.increaseSpeed = true;
         orbiter.increaseTrigger = "pickup";
         orbiter.newSpeed = 180f;
-        GameObject platform = Box("Platform", "Untagged", 10f, -0.5f, 23f, 2f, 1f, 2f);
+        GameObject platform = Box("Platform", "Untagged", 8f, -0.5f, 23f, 3f, 1f, 3f);
         BoxCollider standing = platform.AddComponent<BoxCollider>();
-        standing.size = new Vector3(2f, 2f, 2f);
+        standing.size = new Vector3(3f, 2f, 3f);
         standing.isTrigger = true;
         MovingObject carrier = platform.AddComponent<MovingObject>();
         carrier.Xspeed = 1f;
-        carrier.XlowerBound = 10f;
+        carrier.XlowerBound = 8f;
         carrier.XupperBound = 16f;
         platform.AddComponent<MovingPlatform>();
 

@@ -137,8 +137,11 @@ public class LevelTests
         Game.Level("1");
         Transform platform = Game.Find("Platform").transform;
         Game.Put(platform.position.x, 23f);
-        Game.Run("wait 100");
+        Game.Run("wait 200");
         Assert.True(platform.position.x > 12f);
+        Assert.Equal(platform.position.x, BallAt.x, 1);
+        Game.Run("wait 300");
+        Assert.True(platform.position.x < 14f);
         Assert.Equal(platform.position.x, BallAt.x, 1);
         Assert.NotEqual(0f, Game.Find("BluePickUp").transform.forward.x);
         Game.Put(0f, 0f);
